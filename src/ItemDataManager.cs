@@ -15,7 +15,7 @@ public class ItemDataManager : MonoBehaviour
     //Item
     private static string ItemSpritePath = "Item/";
     /// <summary>
-    /// The array is sized 100 for capacity, but InitData later lowers the length to 90.
+    /// The array is sized 100 for capacity; InitData later sets the length to the 91 items it defines.
     /// </summary>
     private static int ItemLength = 100;
     private static Struct_Item[] ItemDataList = new Struct_Item[ItemLength];
@@ -88,7 +88,6 @@ public class ItemDataManager : MonoBehaviour
             InitData();
         }
         int amount = 0;
-        // Stops before ItemLength, so after InitData the last defined item (ID 90) is not counted.
         for (int i = 1; i < ItemLength; i++)
         {
             if (ItemDataList[i].isGet == true)
@@ -96,8 +95,8 @@ public class ItemDataManager : MonoBehaviour
                 amount += ItemDataList[i].Amount;
             }
         }
-        // Example: with ItemLength 90 and a cap of 10, the divisor is 89 * 10 = 890; a total of
-        // 445 gives 0.5.
+        // Example: with ItemLength 91 and a cap of 10, the divisor is 90 * 10 = 900; a total of
+        // 450 gives 0.5.
         ItemCollection = ((float)amount) / (((float)(ItemLength - 1)) * ((float)ItemCollectionAmount));
         return ItemCollection;
     }
@@ -238,9 +237,9 @@ public class ItemDataManager : MonoBehaviour
         SetData(88, "火锅", "灵梦家的火锅", "huoguo");
         SetData(89, "七耀之理", "魔导书七耀之理", "qiyaozhili");
         SetData(90, "游戏手柄", "辉夜家的游戏手柄", "youxishoubing");
-        // Lowered after the table is filled; Get_ItemLength and loops bounded by ItemLength use
-        // this value.
-        ItemLength = 90;
+        // Set after the table is filled to the count of items 0 to 90; Get_ItemLength and loops
+        // bounded by ItemLength use this value.
+        ItemLength = 91;
     }
     private static void SetData(int ID, string Name, string Info, string SpriteName)
     {

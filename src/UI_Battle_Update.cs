@@ -136,7 +136,7 @@ public class UI_Battle_Update : MonoBehaviour {
 			{
 				num = 1f;
 			}
-			this.Label_Point_Tw.Play(true, true, num);
+			this.Label_Point_Tw.Play(true, true, num, 0f);
 		}
 		else
 		{

@@ -14,14 +14,14 @@ public class UI_Fade_Update : MonoBehaviour {
 		this.ColliderBox.enabled = true;
 		// Clears any callback left from an earlier fade so it does not fire again.
 		this.Tw_Alpha.MessageEvent = null;
-		this.Tw_Alpha.Play(true, false, t);
+		this.Tw_Alpha.Play(true, false, t, 0, null, null);
 	}
 	public void Set_FadeIn(float t, OnEventObject fun, object par)
 	{
 		this.ColliderBox.enabled = true;
 		this.Tw_Alpha.MessageEvent = fun;
 		this.Tw_Alpha.MessagePar = par;
-		this.Tw_Alpha.Play(true, false, t);
+		this.Tw_Alpha.Play(true, false, t, 0, null, null);
 	}
 
 	public void Set_FadeOut(float t)

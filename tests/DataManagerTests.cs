@@ -50,6 +50,7 @@ public class DataManagerTests : GameTest
         Assert.True(ItemDataManager.Get_ItemData(90).isGet);
         Assert.Equal(10, ItemDataManager.Get_ItemData(90).Amount);
         Assert.False(ItemDataManager.Get_ItemData(45).isGet);
+        Assert.Equal("youxishoubing", ItemDataManager.Get_ItemSprite(90).name);
     }
 
     [Fact]

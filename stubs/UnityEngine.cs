@@ -240,6 +240,7 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         internal static int loading;
         internal static string pendingLevel;
+        static bool inFrame;
 
         /// <summary>Builds the named scene's objects; set by the host.</summary>
         public static Action<string> BuildScene;
@@ -256,6 +257,7 @@ namespace UnityEngine
 
         public static void Frame()
         {
+            inFrame = true;
             List<MonoBehaviour> all = new List<MonoBehaviour>();
             foreach (GameObject go in ActiveObjects()) all.AddRange(go.components.OfType<MonoBehaviour>());
             foreach (MonoBehaviour mb in all)
@@ -277,6 +279,7 @@ namespace UnityEngine
             Triggers();
             Each(all, "OnGUI");
             frameCount++;
+            inFrame = false;
             while (doomed.Count > 0)
             {
                 Object o = doomed[0];
@@ -446,10 +449,11 @@ namespace UnityEngine
             return c;
         }
 
-        // Runs the coroutine to its next yield; false once it has ended.
+        // Runs the coroutine to its next yield; false once it has ended. One started between
+        // frames goes on in the next frame.
         static bool Step(Coroutine c)
         {
-            c.frame = frameCount;
+            c.frame = inFrame ? frameCount : frameCount - 1;
             if (!c.routine.MoveNext()) return false;
             WaitForSeconds w = c.routine.Current as WaitForSeconds;
             c.wait = w == null ? 0f : w.seconds;

@@ -23,7 +23,11 @@ public abstract class GameTest
         Screen.width = 480;
         Screen.height = 800;
         Screen.dpi = 96f;
+        Screen.currentResolution = new Resolution { width = 1920, height = 1080 };
         GameDataManager.isDebug = false;
+        // Seeded, so that the gaps and the item draws are the same on every run.
+        UI_Manager.GetRandom = new System.Random(1);
+        WallControl.GetRandom = new System.Random(1);
         SetStatic(typeof(ItemDataManager), "isInit", false);
         SetStatic(typeof(BadgesDataManager), "isInit", false);
         SetStatic(typeof(GameDataManager), "time_now", 0f);

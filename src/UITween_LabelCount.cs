@@ -339,10 +339,10 @@ public class UITween_LabelCount : MonoBehaviour
 			if ( Duration <= 0.0f ) realtime = 1.0f;
 			else realtime = time_now / Duration;
 
-			// Adding 0.5 before the int cast rounds to nearest for non-negative deltas. Example:
-			// From 0, To 10 at 0.34 of Duration gives (int)(3.4+0.5) = 3; at 0.35 it gives 3.5+0.5
-			// = 4.
-			text_count = text_count_Forward + (int)( ( To - text_count_Forward ) * realtime + 0.5f );
+			// Flooring after adding 0.5 rounds to nearest for rising and falling deltas alike.
+			// Example: From 0, To 10 at 0.34 of Duration gives floor(3.4+0.5) = 3; at 0.35 it gives
+			// floor(3.5+0.5) = 4; From 10, To 0 at the end gives 10 + floor(-10+0.5) = 0.
+			text_count = text_count_Forward + Mathf.FloorToInt( ( To - text_count_Forward ) * realtime + 0.5f );
 			// The reached value becomes the reverse start, so a later reverse play continues from
 			// here.
 			text_count_Reverse = text_count;
@@ -354,9 +354,9 @@ public class UITween_LabelCount : MonoBehaviour
 			if ( Duration <= 0.0f ) realtime = 1.0f;
 			else realtime = time_now / Duration;
 
-			// Counts down from the last shown value toward From. A negative span truncates toward
-			// zero, so only a rising reverse span rounds to nearest.
-			text_count = text_count_Reverse - (int)( ( text_count_Reverse - From ) * realtime + 0.5f );
+			// Counts from the last shown value toward From, rounded to nearest whichever way the
+			// span runs.
+			text_count = text_count_Reverse - Mathf.FloorToInt( ( text_count_Reverse - From ) * realtime + 0.5f );
 			// The reached value becomes the forward start, so a later forward play continues from
 			// here.
 			text_count_Forward = text_count;

@@ -49,10 +49,10 @@ public class GameDataManager : MonoBehaviour
     //------------------初始化****************
     public void InitData()
     {
-        // Guards a repeat run, though isInit is never set to true in this code, so each call runs
-        // the setup again.
+        // Guards a repeat run, so the setup runs once.
         if (isInit)
         { return; }
+        isInit = true;
 
         // 设置平台宏
         if (Application.platform == RuntimePlatform.WindowsEditor ||

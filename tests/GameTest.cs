@@ -30,6 +30,7 @@ public abstract class GameTest
         WallControl.GetRandom = new System.Random(1);
         SetStatic(typeof(ItemDataManager), "isInit", false);
         SetStatic(typeof(BadgesDataManager), "isInit", false);
+        SetStatic(typeof(GameDataManager), "isInit", false);
         SetStatic(typeof(GameDataManager), "time_now", 0f);
     }
 

@@ -20,6 +20,9 @@ public class HomeTests : HostTest
         Assert.Equal("Item 1.0%", Label(Home + "Page/Play/Item"));
         Assert.False(Shown(Home + "Page/Record"));
         Assert.Single(Engine.Roots.Where(r => r.GetComponent<GameDataManager>() != null));
+        Application.targetFrameRate = 30;
+        GameDataManager.getInstance().InitData();
+        Assert.Equal(30, Application.targetFrameRate);
         Assert.Contains("warning: This is WindowsMode ! Can not open ADS !", Output.ToString());
     }
 

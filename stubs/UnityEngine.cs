@@ -31,7 +31,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) { return !IsNull(o); }
         public override bool Equals(object o) { return ReferenceEquals(this, o); }
         public override int GetHashCode() { return id; }
-        public override string ToString() { return name; }
 
         public static Object Instantiate(Object original) { return Engine.Clone((GameObject)original); }
         public static void Destroy(Object obj) { Engine.doomed.Add(obj); }
@@ -60,7 +59,6 @@ namespace UnityEngine
         public override string name { get { return go.name; } set { go.name = value; } }
         public Rigidbody2D rigidbody2D { get { return go.GetComponent<Rigidbody2D>(); } }
         public Camera camera { get { return go.GetComponent<Camera>(); } }
-        public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
     }
 
     public class Behaviour : Component
@@ -241,6 +239,7 @@ namespace UnityEngine
         internal static int loading;
         internal static string pendingLevel;
         static bool inFrame;
+        static int frameCount;
 
         /// <summary>Builds the named scene's objects; set by the host.</summary>
         public static Action<string> BuildScene;
@@ -249,7 +248,6 @@ namespace UnityEngine
         /// <summary>Where the speaker, console, renderer and SDK stand-ins print.</summary>
         public static TextWriter Out = Console.Out;
         public static bool QuitRequested;
-        public static int frameCount;
 
         internal static void Print(object text) { Out.WriteLine(text); }
 
@@ -313,6 +311,8 @@ namespace UnityEngine
             touching.Clear();
             Keys.Clear();
             pendingLevel = null;
+            loading = 0;
+            inFrame = false;
             Application.loadedLevelName = null;
             Time.timeScale = 1f;
             QuitRequested = false;

@@ -49,21 +49,23 @@ public abstract class HostTest : GameTest
     /// <summary>Flies for a while, touching whenever the player falls below the centre of the next gap.</summary>
     protected static void Fly(float seconds)
     {
-        float last = Player.position.y;
+        Transform player = Player;
+        List<ZhuziControl> obstacles = Obstacles;
+        float last = player.position.y;
         for (int i = (int)(seconds * 60f); i > 0; i--)
         {
             float gap = 0.05f;
             float next = float.MaxValue;
-            foreach (ZhuziControl obstacle in Obstacles)
+            float y = player.position.y;
+            foreach (ZhuziControl obstacle in obstacles)
             {
                 Vector3 p = obstacle.Trans.position;
-                if (p.x > Player.position.x - 0.15f && p.x < next)
+                if (p.x > player.position.x - 0.15f && p.x < next)
                 {
                     next = p.x;
                     gap = p.y;
                 }
             }
-            float y = Player.position.y;
             if (y < gap - 0.08f && y < last) Run("press " + Battle + "Touch");
             else Engine.Frame();
             last = y;

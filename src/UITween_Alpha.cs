@@ -263,10 +263,10 @@ public class UITween_Alpha : MonoBehaviour{
 		animetime = 1/Duration;
 
 		if(GetTweenListCount() > 0){
-			// Zero duration: Update is switched off, and the direct Update call jumps to the end
-			// value and notifies, once Delay is already met (Delay 0).
+			// Zero duration: the direct Update call jumps to the end value and notifies once Delay
+			// is met; with a positive Delay, Update stays on to count it.
 			if(Duration <= 0f){
-				if(this != null){enabled = false;}
+				if(this != null){enabled = Delay > 0f;}
 				Duration = 0f;
 				Update();
 			}else{
@@ -310,8 +310,8 @@ public class UITween_Alpha : MonoBehaviour{
 				// Snaps back to the start value after the final value was applied, so the fade
 				// leaves no visible change.
 				if(ResetWhenFinsh){
-					if(Forward){SetAnime(From);}
-					else{SetAnime(To);}
+					if(Forward){SetAnime(alpha = From);}
+					else{SetAnime(alpha = To);}
 				}
 				
 				SendMessageEvent();
@@ -421,7 +421,7 @@ public class UITween_Alpha : MonoBehaviour{
 	
 	private void SetAnime(float a){
 		if(TweenWidgetListCount > 0){
-			for(int i=0; i < TweenWidgetListCount; i++){
+			for(int i=0; i < TweenWidgetListCount && i < TweenWidgetList.Count; i++){
 				Widget = TweenWidgetList[i];
 				if(Widget != null){
 					Widget.alpha = a;
@@ -432,7 +432,7 @@ public class UITween_Alpha : MonoBehaviour{
 
 	private void SetDisable(){
 		if(TweenWidgetListCount > 0){
-			for(int i=0; i < TweenWidgetListCount; i++){
+			for(int i=0; i < TweenWidgetListCount && i < TweenWidgetList.Count; i++){
 				Widget = TweenWidgetList[i];
 				if(Widget != null){
 					Widget.gameObject.SetActive(false);
@@ -459,8 +459,10 @@ public class UITween_Alpha : MonoBehaviour{
 			}
 		}
 		if(GetMessageListCount() > 0){
+			// Walks a copy taken with the count, so a receiver may edit MessageList in its callback.
+			UI_Struct_ButtonMessage[] msgs = MessageList.ToArray();
 			for(int i=0;i < MessageListCount; i++){
-				Msg = MessageList[i];
+				Msg = msgs[i];
 				if (Msg.m_eventReceiver != null && Msg.m_callWhenFinished != null){
 					Msg.m_eventReceiver.SendMessage(Msg.m_callWhenFinished, Msg.m_par, SendMessageOptions.DontRequireReceiver);
 				}

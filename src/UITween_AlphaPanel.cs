@@ -239,10 +239,10 @@ public class UITween_AlphaPanel : MonoBehaviour{
 		animetime = 1/Duration;
 		
 		if(GetTweenListCount() > 0){
-			// Zero duration: Update is switched off, and the direct call applies the end value and
-			// notifies only if Delay is already met.
+			// Zero duration: the direct call applies the end value and notifies once Delay is met;
+			// with a positive Delay, Update stays on to count it.
 			if(Duration <= 0f){
-				if(this != null){enabled = false;}
+				if(this != null){enabled = Delay > 0f;}
 				Duration = 0f;
 				Update();
 			}else{
@@ -279,8 +279,8 @@ public class UITween_AlphaPanel : MonoBehaviour{
 				// Restores the start value after the final frame so the fade leaves no visible
 				// change.
 				if(ResetWhenFinsh){
-					if(Forward){SetAnime(From);}
-					else{SetAnime(To);}
+					if(Forward){SetAnime(alpha = From);}
+					else{SetAnime(alpha = To);}
 				}
 				
 				SendMessageEvent();
@@ -381,7 +381,7 @@ public class UITween_AlphaPanel : MonoBehaviour{
 	
 	private void SetAnime(float a){
 		if(TweenPanelListCount > 0){
-			for(int i=0; i < TweenPanelListCount; i++){
+			for(int i=0; i < TweenPanelListCount && i < TweenPanelList.Count; i++){
 				Panel = TweenPanelList[i];
 				if(Panel != null){
 					Panel.alpha = a;
@@ -392,7 +392,7 @@ public class UITween_AlphaPanel : MonoBehaviour{
 	
 	private void SetDisable(){
 		if(TweenPanelListCount > 0){
-			for(int i=0; i < TweenPanelListCount; i++){
+			for(int i=0; i < TweenPanelListCount && i < TweenPanelList.Count; i++){
 				Panel = TweenPanelList[i];
 				if(Panel != null){
 					Panel.gameObject.SetActive(false);
@@ -414,8 +414,10 @@ public class UITween_AlphaPanel : MonoBehaviour{
 			}
 		}
 		if(GetMessageListCount() > 0){
+			// Walks a copy taken with the count, so a receiver may edit MessageList in its callback.
+			UI_Struct_ButtonMessage[] msgs = MessageList.ToArray();
 			for(int i=0;i < MessageListCount; i++){
-				Msg = MessageList[i];
+				Msg = msgs[i];
 				if (Msg.m_eventReceiver != null && Msg.m_callWhenFinished != null){
 					Msg.m_eventReceiver.SendMessage(Msg.m_callWhenFinished, Msg.m_par, SendMessageOptions.DontRequireReceiver);
 				}

@@ -83,7 +83,7 @@ public class UITween_LabelCount : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Keeps the cached count in step with the list; SendMessageEvent loops over the cached value.
+	/// Keeps the cached count in step with the list; SendMessageEvent loops over a copy of that length.
 	/// </summary>
 	int GetMessageListCount()
 	{
@@ -264,12 +264,12 @@ public class UITween_LabelCount : MonoBehaviour
 
 		if ( Label != null )
 		{
-			// With zero Duration the component is disabled and a single Update call runs the whole
-			// tween at once, so it finishes in the same call. If Delay is above zero, that call
-			// only adds to delay_now and nothing finishes.
+			// With zero Duration a single Update call runs the whole tween at once, so it finishes
+			// in the same call. If Delay is above zero, the component stays on to count it and
+			// finishes once it is met.
 			if ( Duration <= 0.0f )
 			{
-				if ( this != null ) enabled = false;
+				if ( this != null ) enabled = Delay > 0.0f;
 				Duration = 0.0f;
 				Update();
 			}
@@ -318,12 +318,12 @@ public class UITween_LabelCount : MonoBehaviour
 				if ( Loop ) Reset();
 				else if ( this != null ) enabled = false;
 
-				// ResetWhenFinsh only rewrites the label text; text_count keeps the end value, so
-				// a later continuing play starts from there.
+				// ResetWhenFinsh rewrites the label text and text_count, so a later continuing
+				// play starts from the value shown.
 				if ( ResetWhenFinsh )
 				{
-					if ( Forward ) SetAnime( From );
-					else SetAnime( To );
+					if ( Forward ) SetAnime( text_count = From );
+					else SetAnime( text_count = To );
 				}
 
 				SendMessageEvent();
@@ -389,9 +389,11 @@ public class UITween_LabelCount : MonoBehaviour
 
 		if ( GetMessageListCount() > 0 )
 		{
+			// Walks a copy taken with the count, so a receiver may edit MessageList in its callback.
+			UI_Struct_ButtonMessage[] msgs = MessageList.ToArray();
 			for ( int i = 0; i < MessageListCount; i++ )
 			{
-				Msg = MessageList[i];	// Get Message
+				Msg = msgs[i];	// Get Message
 				if ( Msg.m_eventReceiver != null )
 				{
 					if ( Msg.m_callWhenFinished != null )

@@ -278,7 +278,7 @@ public class UITween_Position : MonoBehaviour
 		{
 			if ( Duration <= 0.0f )
 			{
-				if ( this != null ) enabled = false;
+				if ( this != null ) enabled = Delay > 0.0f;
 				Duration = 0.0f;
 				Update();
 			}
@@ -325,10 +325,10 @@ public class UITween_Position : MonoBehaviour
 				
 				if ( ResetWhenFinsh )
 				{
-					// ResetWhenFinsh only moves the transforms; Vct keeps the end value, so a
-					// continuing play starts from there.
-					if ( Forward ) SetAnime( From );
-					else SetAnime( To );
+					// ResetWhenFinsh moves the transforms and Vct, so a continuing play starts
+					// from where they are shown.
+					if ( Forward ) SetAnime( Vct = From );
+					else SetAnime( Vct = To );
 				}
 				SendMessageEvent();
 			}
@@ -422,9 +422,7 @@ public class UITween_Position : MonoBehaviour
 	{
 		if ( val < (4.0f/11.0f))
 		{
-			// 7.5685 is close to 121/16 = 7.5625, so the first piece reaches about 1.001 rather
-			// than exactly 1 at 4/11.
-			val = 7.5685f * val * val;
+			val = 7.5625f * val * val;
 		}
 		else if ( val < ( 8.0f / 11.0f ) )
 		{
@@ -457,7 +455,7 @@ public class UITween_Position : MonoBehaviour
 		// skipped until the next PlayStart or OnEnable.
 		if( TweenTransformListCount > 0 )
 		{
-			for ( int i = 0; i < TweenTransformListCount; i++ )
+			for ( int i = 0; i < TweenTransformListCount && i < TweenTransformList.Count; i++ )
 			{
 				Trans = TweenTransformList[i];
 				if ( Trans != null )
@@ -474,7 +472,7 @@ public class UITween_Position : MonoBehaviour
 	{
 		if ( TweenTransformListCount > 0 )
 		{
-			for ( int i = 0; i < TweenTransformListCount; i++ )
+			for ( int i = 0; i < TweenTransformListCount && i < TweenTransformList.Count; i++ )
 			{
 				Trans = TweenTransformList[i];
 				if ( Trans != null )
@@ -497,9 +495,11 @@ public class UITween_Position : MonoBehaviour
 
 		if ( GetMessageListCount() > 0 )
 		{
+			// Walks a copy taken with the count, so a receiver may edit MessageList in its callback.
+			UI_Struct_ButtonMessage[] msgs = MessageList.ToArray();
 			for ( int i = 0; i < MessageListCount; i++ )
 			{
-				Msg = MessageList[i];	// Get Message
+				Msg = msgs[i];	// Get Message
 				if ( Msg.m_eventReceiver != null )
 				{
 					if ( Msg.m_callWhenFinished != null )

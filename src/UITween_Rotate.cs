@@ -331,13 +331,12 @@ public class UITween_Rotate : MonoBehaviour
 
         if (GetTweenListCount() > 0)
         {
-            // For zero or negative Duration the component is disabled and Update is called once by
-            // hand. Whatever Delay is, the tween then jumps straight to its end and notifies
-            // listeners, but only if Delay is 0 or less. Otherwise that single call only adds to
-            // the delay, and the component, being disabled, never finishes.
+            // For zero or negative Duration Update is called once by hand, and the tween jumps
+            // straight to its end and notifies listeners once Delay is met. With a positive Delay
+            // the component stays enabled to count it.
             if (Duration <= 0)
             {
-                if (this != null) enabled = false;
+                if (this != null) enabled = Delay > 0;
                 Duration = 0;
                 Update();
             }
@@ -395,8 +394,8 @@ public class UITween_Rotate : MonoBehaviour
                 {
                     // This snaps the targets back to the start of the run just played. Forward
                     // goes back to From, reverse goes back to To.
-                    if (Forward) SetAnime(From);
-                    else SetAnime(To);
+                    if (Forward) SetAnime(Vct = From);
+                    else SetAnime(Vct = To);
                 }
 
                 SendMessageEvent();
@@ -552,7 +551,7 @@ public class UITween_Rotate : MonoBehaviour
     {
         if (TweenTransformListCount > 0)
         {
-            for (int i = 0; i < TweenTransformListCount; i++)
+            for (int i = 0; i < TweenTransformListCount && i < TweenTransformList.Count; i++)
             {
                 Trans = TweenTransformList[i];
                 if (Trans != null)
@@ -569,7 +568,7 @@ public class UITween_Rotate : MonoBehaviour
     {
         if (TweenTransformListCount > 0)
         {
-            for (int i = 0; i < TweenTransformListCount; i++)
+            for (int i = 0; i < TweenTransformListCount && i < TweenTransformList.Count; i++)
             {
                 Trans = TweenTransformList[i];
                 if (Trans != null)
@@ -597,11 +596,12 @@ public class UITween_Rotate : MonoBehaviour
 
         if (GetMessageListCount() > 0)
         {
-            // The count is cached before the loop, so a receiver that edits MessageList during its
-            // callback can make the indexes go stale.
+            // The loop walks a copy taken with the cached count, so a receiver may edit
+            // MessageList during its callback.
+            UI_Struct_ButtonMessage[] msgs = MessageList.ToArray();
             for (int i = 0; i < MessageListCount; i++)
             {
-                Msg = MessageList[i];
+                Msg = msgs[i];
                 if (Msg.m_eventReceiver != null && Msg.m_callWhenFinished != null)
                 {
                     Msg.m_eventReceiver.SendMessage(Msg.m_callWhenFinished, Msg.m_par, SendMessageOptions.DontRequireReceiver);

@@ -307,13 +307,12 @@ public class UITween_Scale : MonoBehaviour
 
         if (GetTweenListCount() > 0)
         {
-            // For zero or negative Duration the component is disabled and Update is called once.
-            // The end value is applied and listeners notified only if Delay is 0 or less. With a
-            // positive Delay that single call only adds to the delay, and the tween never
-            // finishes.
+            // For zero or negative Duration Update is called once, and the end value is applied
+            // and listeners notified once Delay is met. With a positive Delay the component stays
+            // enabled to count it.
             if (Duration <= 0)
             {
-                if (this != null) enabled = false;
+                if (this != null) enabled = Delay > 0;
                 Duration = 0;
                 Update();
             }
@@ -360,8 +359,8 @@ public class UITween_Scale : MonoBehaviour
 
                 if (ResetWhenFinsh)
                 {
-                    if (Forward) SetAnime(From);
-                    else SetAnime(To);
+                    if (Forward) SetAnime(Vct = From);
+                    else SetAnime(Vct = To);
                 }
 
                 SendMessageEvent();
@@ -514,7 +513,7 @@ public class UITween_Scale : MonoBehaviour
     {
         if (TweenTransformListCount > 0)
         {
-            for (int i = 0; i < TweenTransformListCount; i++)
+            for (int i = 0; i < TweenTransformListCount && i < TweenTransformList.Count; i++)
             {
                 Trans = TweenTransformList[i];
                 if (Trans != null)
@@ -529,7 +528,7 @@ public class UITween_Scale : MonoBehaviour
     {
         if (TweenTransformListCount > 0)
         {
-            for (int i = 0; i < TweenTransformListCount; i++)
+            for (int i = 0; i < TweenTransformListCount && i < TweenTransformList.Count; i++)
             {
                 Trans = TweenTransformList[i];
                 if (Trans != null)
@@ -556,11 +555,12 @@ public class UITween_Scale : MonoBehaviour
 
         if (GetMessageListCount() > 0)
         {
-            // The count is cached before the loop, so receivers must not change MessageList from
-            // inside their callback.
+            // The loop walks a copy taken with the cached count, so receivers may change
+            // MessageList from inside their callback.
+            UI_Struct_ButtonMessage[] msgs = MessageList.ToArray();
             for (int i = 0; i < MessageListCount; i++)
             {
-                Msg = MessageList[i];
+                Msg = msgs[i];
                 if (Msg.m_eventReceiver != null && Msg.m_callWhenFinished != null)
                 {
                     Msg.m_eventReceiver.SendMessage(Msg.m_callWhenFinished, Msg.m_par, SendMessageOptions.DontRequireReceiver);

@@ -299,14 +299,14 @@ public class UITween_Shake : MonoBehaviour{
 				Default_TransVct = Default_Trans.localPosition;
 			}
 
-			// A zero duration disables the component and runs one Update directly; with no delay
-			// this snaps to rest and notifies in the same call.
+			// A zero duration runs one Update directly; with no delay this snaps to rest and
+			// notifies in the same call.
 			if (Duration <= 0f)
 			{
-				if (this != null) {this.enabled = false;}
+				if (this != null) {this.enabled = Delay > 0f;}
 				Duration=0;
-				// This single call only finishes the shake if Delay is also zero, otherwise it
-				// just adds one frame to the delay timer.
+				// With a positive Delay this call only adds one frame to the delay timer, and the
+				// component stays on to finish once it is met.
 				Update();
 			}else{
 				if (this != null) {this.enabled = true;}
@@ -384,10 +384,11 @@ public class UITween_Shake : MonoBehaviour{
             }
         }
         if (GetMessageListCount() > 0) {
-			// Uses the count cached just above, so the list must not change while messages are
-			// being sent.
+			// Walks a copy taken with the count cached just above, so the list may change while
+			// messages are being sent.
+			UI_Struct_ButtonMessage[] msgs = MessageList.ToArray();
 			for (int i = 0; i < MessageListCount; i++) {
-				Msg = MessageList[i];
+				Msg = msgs[i];
 				if(Msg.m_eventReceiver != null && Msg.m_callWhenFinished != null) Msg.m_eventReceiver.SendMessage(Msg.m_callWhenFinished, Msg.m_par, SendMessageOptions.DontRequireReceiver);
 			}
 		}

@@ -273,11 +273,11 @@ public class UITween_SpriteScale : MonoBehaviour{
 
         if (GetTweenListCount() > 0)
         {
-            // A zero duration disables the component and runs one Update directly, which with no
-            // delay sets the end size and notifies at once.
+            // A zero duration runs one Update directly, which with no delay sets the end size and
+            // notifies at once; with a delay the component stays on until it is met.
             if (Duration <= 0f)
 			{
-				if (this != null) {this.enabled = false;}
+				if (this != null) {this.enabled = Delay > 0f;}
 				Duration=0;
 				Update();
 			}else{
@@ -323,8 +323,8 @@ public class UITween_SpriteScale : MonoBehaviour{
                 if(ResetWhenFinsh){
                     // Uses the Forward flag of the run that just ended to pick the size to
                     // restore.
-                    if(Forward)SetAnime(From);
-                    else SetAnime(To);
+                    if(Forward)SetAnime(Vct = From);
+                    else SetAnime(Vct = To);
 
                 }
 				SendMessageEvent();
@@ -404,7 +404,7 @@ public class UITween_SpriteScale : MonoBehaviour{
 		// Piecewise bounce on [0, 1]; each branch is a parabola ending at 1 on the next boundary,
 		// for example an input of 1 gives 7.5625 * 0.0454546² + 0.984375, which is about 1.
 		if (val < 0.363636f) { //  0.363636f = (1/ 2.75f)
-			val = 7.5685f * val * val;
+			val = 7.5625f * val * val;
 		} else if(val < 0.727272f){  //  0.727272f = (2 / 2.75f) 
 			float s = 7.5625f;
 			float unitValue = (val - 0.545454f); //  0.545454f = (1.5f / 2.75f) 
@@ -426,7 +426,7 @@ public class UITween_SpriteScale : MonoBehaviour{
 
 	void SetAnime(Vector2 v){
         if(TweenTransformListCount > 0) {
-			for (int i = 0; i < TweenTransformListCount; i++) {
+			for (int i = 0; i < TweenTransformListCount && i < TweenTransformList.Count; i++) {
 				Trans = TweenTransformList[i];
 				// Sizes are truncated to whole pixels, so 10.9 becomes 10.
 				if(Trans != null) {Trans.width = (int)v.x;Trans.height = (int)v.y;}
@@ -437,7 +437,7 @@ public class UITween_SpriteScale : MonoBehaviour{
 
 	void SetDisable(){
         if(TweenTransformListCount > 0) {
-			for (int i = 0; i < TweenTransformListCount; i++) {
+			for (int i = 0; i < TweenTransformListCount && i < TweenTransformList.Count; i++) {
 				Trans = TweenTransformList[i];
 				if(Trans != null) {Trans.gameObject.SetActive(false);}
 			}
@@ -457,8 +457,10 @@ public class UITween_SpriteScale : MonoBehaviour{
             }
         }
         if (GetMessageListCount() > 0) {
+			// Walks a copy taken with the count, so a receiver may edit MessageList in its callback.
+			UI_Struct_ButtonMessage[] msgs = MessageList.ToArray();
 			for (int i = 0; i < MessageListCount; i++) {
-				Msg = MessageList[i];
+				Msg = msgs[i];
 				if(Msg.m_eventReceiver != null && Msg.m_callWhenFinished != null) Msg.m_eventReceiver.SendMessage(Msg.m_callWhenFinished, Msg.m_par, SendMessageOptions.DontRequireReceiver);
 			}
 		}

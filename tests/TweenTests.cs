@@ -13,6 +13,13 @@ public class TweenTests : GameTest
         void Done(object par) { got.Add(par); }
     }
 
+    /// <summary>A listener that takes itself off the tween's list when told it finished.</summary>
+    class Leaver : MonoBehaviour
+    {
+        public dynamic tween;
+        void Leave(object par) { tween.RemoveEventReceiverList(gameObject, "Leave"); }
+    }
+
     /// <summary>A tween on a new target, with From 0 and To 100 in its own value type.</summary>
     class Rig
     {
@@ -74,6 +81,9 @@ public class TweenTests : GameTest
         object message = null;
         rig.tween.MessageEvent = (OnEventObject)(par => message = par);
         rig.tween.MessagePar = "fade";
+        Leaver leaver = new GameObject("Leaver").AddComponent<Leaver>();
+        leaver.tween = rig.tween;
+        rig.tween.AddEventReceiverList(leaver.gameObject, "Leave", null);
         rig.tween.AddEventReceiverList(receiver.gameObject, "Done", 7);
         rig.tween.AddEventReceiverList(receiver.gameObject, "Gone", 8);
         rig.tween.RemoveEventReceiverList(receiver.gameObject, "Gone");
@@ -132,6 +142,8 @@ public class TweenTests : GameTest
         Wait(1.1f);
         Assert.Equal(3, ends);
         Assert.Equal(0f, rig.read());
+        rig.tween.Play(true);
+        Assert.Equal(0f, rig.read());
 
         rig.tween.ResetWhenFinsh = false;
         rig.tween.Play(true, true, true);
@@ -162,6 +174,20 @@ public class TweenTests : GameTest
         rig.tween.Play(true, true);
         Wait(0.25f);
         Assert.InRange(rig.read(), 14f, 17.5f);
+    }
+
+    [Theory, MemberData(nameof(Kinds))]
+    public void NoDurationLandsOnTheEndOnceTheDelayIsOver(string kind)
+    {
+        Rig rig = Make(kind);
+        int ends = 0;
+        rig.tween.MessageEvent = (OnEventObject)(par => ends++);
+        rig.tween.Play(true, true, 0f, 0.5f);
+        Wait(0.4f);
+        Assert.Equal(0, ends);
+        Wait(0.2f);
+        Assert.Equal(100f, rig.read());
+        Assert.Equal(1, ends);
     }
 
     [Theory, MemberData(nameof(Kinds))]
@@ -218,9 +244,18 @@ public class TweenTests : GameTest
         count.ResetWhenFinsh = true;
         count.Play(true, true, 0f, 0f);
         Assert.Equal("Point 10", label.text);
+
+        count.ResetWhenFinsh = false;
+        Leaver leaver = new GameObject("Leaver").AddComponent<Leaver>();
+        leaver.tween = count;
+        count.AddEventReceiverList(leaver.gameObject, "Leave", null);
+        count.AddEventReceiverList(receiver.gameObject, "Done", "listed");
+        count.Play(true, true, 0f, 0.5f);
+        Wait(0.6f);
+        Assert.Equal("Point 0", label.text);
         count.Label = null;
         count.Play(true, true);
-        Assert.Equal(new object[] { "down", "down", "down", "down" }, receiver.got);
+        Assert.Equal(new object[] { "down", "down", "down", "down", "listed", "down", "listed" }, receiver.got);
     }
 
     [Fact]
@@ -251,5 +286,10 @@ public class TweenTests : GameTest
         shake.Play(true, 0.5f, 0f);
         Wait(1.1f);
         Assert.Equal(3, receiver.got.Count);
+
+        shake.Loop = false;
+        shake.Play(true, 0f, 0.5f);
+        Wait(0.6f);
+        Assert.Equal(4, receiver.got.Count);
     }
 }

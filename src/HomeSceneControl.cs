@@ -16,15 +16,16 @@ public class HomeSceneControl : MonoBehaviour
         // frame rate.
         Vct.x = 0.0065f * Time.deltaTime * 60f;
         bak_front1.localPosition -= Vct;
-        // Wraps from -1.9 to 1.9, a loop length of 3.8 units.
+        // Wraps past -1.9 by a loop length of 3.8 units, keeping the overshoot so the strips
+        // stay evenly spaced.
         if (bak_front1.localPosition.x < -1.9f)
         {
-            bak_front1.localPosition = new Vector3(1.9f, 0, 0);
+            bak_front1.localPosition = new Vector3(bak_front1.localPosition.x + 3.8f, 0, 0);
         }
         bak_front2.localPosition -= Vct;
         if (bak_front2.localPosition.x < -1.9f)
         {
-            bak_front2.localPosition = new Vector3(1.9f, 0, 0);
+            bak_front2.localPosition = new Vector3(bak_front2.localPosition.x + 3.8f, 0, 0);
         }
     }
 }

@@ -454,7 +454,7 @@ public class UI_Manager : MonoBehaviour
 		// right.
 		for (int i = TotalLength; i > 0; i--)
 		{
-			if (i != TotalLength && (TotalLength - i) % 3 == 0)
+			if (i != TotalLength && (TotalLength - i) % 3 == 0 && tempString[i - 1] != '-')
 			{
 				text = (" " + text);
 			}
@@ -472,7 +472,7 @@ public class UI_Manager : MonoBehaviour
 		int TotalLength = tempString.Length;
 		for (int i = TotalLength; i > 0; i--)
 		{
-			if (i != TotalLength && (TotalLength - i) % 3 == 0)
+			if (i != TotalLength && (TotalLength - i) % 3 == 0 && tempString[i - 1] != '-')
 			{
 				text = (symbol + text);
 			}
@@ -513,7 +513,7 @@ public class UI_Manager : MonoBehaviour
 	}
 	/// <summary>
 	/// Loads each prefab on first request and caches it; every call makes a new instance and
-	/// records it as LastCreateUIObject.
+	/// records it as LastCreateUIObject, which is null when the prefab can't be found.
 	/// </summary>
 	public GameObject InstantiateObject(UI_ObjectType Type)
 	{
@@ -566,6 +566,7 @@ public class UI_Manager : MonoBehaviour
 		}
 		else
 		{
+			LastCreateUIObject = null;
 			Debug.LogError("Can't find " + Type.ToString() + " !!");
 		}
 		return LastCreateUIObject;

@@ -26,8 +26,7 @@ public class UI_Message_Update : MonoBehaviour {
 		this.OKCANCEL_tw_scale.Play(true, true);
 
 		this.OKCANCEL.SetActive(true);
-		// The sound plays at the panel's local position, not its world position.
-		AudioSource.PlayClipAtPoint(this.OKCANCEL_sound, this.OKCANCEL_trans.localPosition);
+		AudioSource.PlayClipAtPoint(this.OKCANCEL_sound, this.OKCANCEL_trans.position);
 	}
 	public void Close_OKCANCEL(OnEventObject fun, object par)
 	{

@@ -123,7 +123,7 @@ public class ComponentTests : GameTest
         control.bak_front1.localPosition = new Vector3(-1.895f, 0f, 0f);
         control.bak_front2.localPosition = new Vector3(1f, 0f, 0f);
         Engine.Frame();
-        Assert.Equal(new Vector3(1.9f, 0f, 0f), control.bak_front1.localPosition);
+        Assert.Equal(1.8985f, control.bak_front1.localPosition.x, 5);
         Assert.Equal(1f - 0.0065f, control.bak_front2.localPosition.x, 5);
     }
 

@@ -495,9 +495,9 @@ public class UITween_Position : MonoBehaviour
 
 		if ( GetMessageListCount() > 0 )
 		{
-			// Walks a copy taken with the count, so a receiver may edit MessageList in its callback.
+			// Walks a copy of the list, so a receiver may edit MessageList in its callback.
 			UI_Struct_ButtonMessage[] msgs = MessageList.ToArray();
-			for ( int i = 0; i < MessageListCount; i++ )
+			for ( int i = 0; i < msgs.Length; i++ )
 			{
 				Msg = msgs[i];	// Get Message
 				if ( Msg.m_eventReceiver != null )

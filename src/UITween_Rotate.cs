@@ -596,10 +596,10 @@ public class UITween_Rotate : MonoBehaviour
 
         if (GetMessageListCount() > 0)
         {
-            // The loop walks a copy taken with the cached count, so a receiver may edit
-            // MessageList during its callback.
+            // The loop walks a copy of the list, so a receiver may edit MessageList during its
+            // callback.
             UI_Struct_ButtonMessage[] msgs = MessageList.ToArray();
-            for (int i = 0; i < MessageListCount; i++)
+            for (int i = 0; i < msgs.Length; i++)
             {
                 Msg = msgs[i];
                 if (Msg.m_eventReceiver != null && Msg.m_callWhenFinished != null)

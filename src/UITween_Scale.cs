@@ -555,10 +555,10 @@ public class UITween_Scale : MonoBehaviour
 
         if (GetMessageListCount() > 0)
         {
-            // The loop walks a copy taken with the cached count, so receivers may change
-            // MessageList from inside their callback.
+            // The loop walks a copy of the list, so receivers may change MessageList from
+            // inside their callback.
             UI_Struct_ButtonMessage[] msgs = MessageList.ToArray();
-            for (int i = 0; i < MessageListCount; i++)
+            for (int i = 0; i < msgs.Length; i++)
             {
                 Msg = msgs[i];
                 if (Msg.m_eventReceiver != null && Msg.m_callWhenFinished != null)

@@ -384,10 +384,9 @@ public class UITween_Shake : MonoBehaviour{
             }
         }
         if (GetMessageListCount() > 0) {
-			// Walks a copy taken with the count cached just above, so the list may change while
-			// messages are being sent.
+			// Walks a copy of the list, so it may change while messages are being sent.
 			UI_Struct_ButtonMessage[] msgs = MessageList.ToArray();
-			for (int i = 0; i < MessageListCount; i++) {
+			for (int i = 0; i < msgs.Length; i++) {
 				Msg = msgs[i];
 				if(Msg.m_eventReceiver != null && Msg.m_callWhenFinished != null) Msg.m_eventReceiver.SendMessage(Msg.m_callWhenFinished, Msg.m_par, SendMessageOptions.DontRequireReceiver);
 			}

@@ -130,13 +130,13 @@ public class UI_Battle_Update : MonoBehaviour {
 		this.Label_Point_Tw.To = val;
 		if(isAnime)
 		{
-			float num = 0f;
-			// Values under 10 animate with zero as the third argument; 10 and above use 1.
+			float duration = 0f;
+			// Values under 10 land at once; 10 and above count up over 1 second.
 			if(val >= 10)
 			{
-				num = 1f;
+				duration = 1f;
 			}
-			this.Label_Point_Tw.Play(true, true, num, 0f);
+			this.Label_Point_Tw.Play(true, true, duration, 0f);
 		}
 		else
 		{

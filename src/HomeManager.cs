@@ -70,7 +70,7 @@ public class HomeManager : MonoBehaviour
 
         UI_Home_Manager.Set_MenuButton_Play(UI_SwitchPage_Play);
         UI_Home_Manager.Set_MenuButton_Shop(UI_SwitchPage_Shop);
-        UI_Home_Manager.Set_MenuButton_Donate(UI_SwitchPage_Item);
+        UI_Home_Manager.Set_MenuButton_Item(UI_SwitchPage_Item);
         UI_Home_Manager.Set_MenuButton_Record(UI_SwitchPage_Record);
 
         // Opens on the Play page so its score, point and collection values are shown from the

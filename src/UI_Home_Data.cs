@@ -15,9 +15,9 @@ public class UI_Home_Data : MonoBehaviour {
 	{
 		Data.Set_MenuButton_Shop(fun);
 	}
-	public void Set_MenuButton_Donate(UIEventListener.VoidEvent fun)
+	public void Set_MenuButton_Item(UIEventListener.VoidEvent fun)
 	{
-		Data.Set_MenuButton_Donate(fun);
+		Data.Set_MenuButton_Item(fun);
 	}
 	public void  Set_MenuButton_Record(UIEventListener.VoidEvent fun)
 	{

@@ -45,9 +45,9 @@ public class UI_Home_Manager : MonoBehaviour {
 	{
 		GetData().Set_MenuButton_Shop(fun);
 	}
-	public static void Set_MenuButton_Donate(UIEventListener.VoidEvent fun)
+	public static void Set_MenuButton_Item(UIEventListener.VoidEvent fun)
 	{
-		GetData().Set_MenuButton_Donate(fun);
+		GetData().Set_MenuButton_Item(fun);
 	}
 	public static void Set_MenuButton_Record(UIEventListener.VoidEvent fun)
 	{

@@ -92,9 +92,9 @@ public class UI_Home_Update : MonoBehaviour {
 		this.Menu_Shop_button.onClickVoidEvent = fun;
 	}
 	/// <summary>
-	/// 设置切换到“Donate”界面的按钮效果
+	/// 设置切换到“Item”界面的按钮效果
 	/// </summary>
-	public void Set_MenuButton_Donate(UIEventListener.VoidEvent fun)
+	public void Set_MenuButton_Item(UIEventListener.VoidEvent fun)
 	{
 		this.Menu_Pay_button.onClickVoidEvent = fun;
 	}

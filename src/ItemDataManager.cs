@@ -97,7 +97,7 @@ public class ItemDataManager : MonoBehaviour
         }
         // Example: with ItemLength 91 and a cap of 10, the divisor is 90 * 10 = 900; a total of
         // 450 gives 0.5.
-        ItemCollection = ((float)amount) / (((float)(ItemLength - 1)) * ((float)ItemCollectionAmount));
+        ItemCollection = (float)amount / ((ItemLength - 1) * ItemCollectionAmount);
         return ItemCollection;
     }
 
@@ -144,7 +144,6 @@ public class ItemDataManager : MonoBehaviour
         isInit = true;
 
         int ID = 0;
-        ID = 0;
         // Item 0 is the points entry and is always marked owned, whatever the saved value.
         ItemDataList[ID].ID = ID; ItemDataList[ID].Name = "点"; ItemDataList[ID].Info = "点数"; ItemDataList[ID].SpriteName = "dian"; ItemDataList[ID].isGet = true; ItemDataList[ID].Amount = PlayerDataManager.GetItemData_Amount(ID);
         SetData(1, "金币", "金币一枚", "jinbi");

@@ -97,7 +97,7 @@ public class PlayerDataManager : MonoBehaviour
         {
             amount = 10;
         }
-        return ((float)val) / ((float)amount);
+        return (float)val / amount;
     }
     public static void SaveMaxScoreTotal(int val)
     {

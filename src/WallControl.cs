@@ -106,7 +106,7 @@ public class WallControl : MonoBehaviour
                 trans.parent = ZhuziParent;
                 trans.localScale = Vector3.one;
                 trans.localPosition = new Vector3(ZhuziTrans.localPosition.x,
-                    ((float)UI_Manager.GetRandom.Next((-(int)ZhuziHeightRange), (int)ZhuziHeightRange)) * 0.01f + 0.05f, 0f);
+                    UI_Manager.GetRandom.Next(-(int)ZhuziHeightRange, (int)ZhuziHeightRange) * 0.01f + 0.05f, 0f);
                 sub = go.GetComponent<ZhuziControl>();
 
                 ZhuziControlSubList.Add(sub);
@@ -120,7 +120,7 @@ public class WallControl : MonoBehaviour
                 // Item chance grows with score up to ItemPercentStep; with defaults score 50 gives
                 // 50/100*75 rounded to 38 percent, below 14 it is held at 10, and it is capped at
                 // 75.
-                int percent = (int)((float)maxscore * (1f / (float)ItemPercentStep) * (float)ItemPercentMax + 0.5f);
+                int percent = (int)(maxscore * (1f / ItemPercentStep) * ItemPercentMax + 0.5f);
                 if (percent < ItemPercentMin)
                 {
                     percent = ItemPercentMin;

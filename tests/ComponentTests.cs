@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J22 to J25: the components offered to the screens, added and played as a caller would.
+// The components offered to the screens, added and played as a caller would.
 public class ComponentTests : GameTest
 {
     [Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J26: the saved statistics, the item and badge catalogues and their collection rates.
+// The saved statistics, the item and badge catalogues and their collection rates.
 public class DataManagerTests : GameTest
 {
     [Fact]

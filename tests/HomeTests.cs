@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J1 to J6: the home scene, started by the host.
+// The home scene, started by the host.
 public class HomeTests : HostTest
 {
     [Fact]

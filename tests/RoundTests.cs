@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J7 to J11: the round in sceneBattle, played through the host.
+// The round in sceneBattle, played through the host.
 public class RoundTests : HostTest
 {
     [Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J20: the screens built from their prefabs, driven through their managers.
+// The screens built from their prefabs, driven through their managers.
 public class ScreenTests : GameTest
 {
     static T Widget<T>(string path) where T : Component

@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// J12 to J18: screenshot, play time, background, keys, share, quitting and ads.
+// Screenshot, play time, background, keys, share, quitting and ads.
 public class SystemTests : HostTest
 {
     static int Count(string text, string part) { return Regex.Matches(text, Regex.Escape(part)).Count; }

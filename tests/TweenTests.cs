@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// J21: the six From/To tweens share their rules, each in its own copy of the code, so each rule is
+// The six From/To tweens share their rules, each in its own copy of the code, so each rule is
 // played on each of them; then the label count and the shake.
 public class TweenTests : GameTest
 {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// J19: UI_Manager's static helpers for the screens.
+// UI_Manager's static helpers for the screens.
 public class UIManagerTests : GameTest
 {
     [Fact]

@@ -96,11 +96,11 @@ public class UITween_Shake : MonoBehaviour{
     }
 
 	public void AddEventReceiverList(GameObject fun_target,string fun_name,System.Object fun_par){
-		UI_Struct_ButtonMessage UIB_Struct_ButtonMessage = new UI_Struct_ButtonMessage();
-		UIB_Struct_ButtonMessage.m_eventReceiver = fun_target;
-		UIB_Struct_ButtonMessage.m_callWhenFinished = fun_name;
-		UIB_Struct_ButtonMessage.m_par = fun_par;
-		MessageList.Add(UIB_Struct_ButtonMessage);
+		UI_Struct_ButtonMessage temp_msg = new UI_Struct_ButtonMessage();
+		temp_msg.m_eventReceiver = fun_target;
+		temp_msg.m_callWhenFinished = fun_name;
+		temp_msg.m_par = fun_par;
+		MessageList.Add(temp_msg);
 	}
 
 	public void RemoveEventReceiverList(GameObject fun_target,string fun_name){

@@ -45,7 +45,7 @@ public class UITween_SpriteScale : MonoBehaviour{
 	public List<UISprite> TweenTransformList = new List<UISprite>();
 	List<UI_Struct_ButtonMessage> MessageList = new List<UI_Struct_ButtonMessage>();
 	UI_Struct_ButtonMessage Msg = new UI_Struct_ButtonMessage();
-	UISprite Trans;
+	UISprite Sprite;
 
     int TweenTransformListCount;
     int MessageListCount;
@@ -117,11 +117,11 @@ public class UITween_SpriteScale : MonoBehaviour{
     }
 
 	public void AddEventReceiverList(GameObject fun_target,string fun_name,object fun_par){
-		UI_Struct_ButtonMessage UIB_Struct_ButtonMessage = new UI_Struct_ButtonMessage();
-		UIB_Struct_ButtonMessage.m_eventReceiver = fun_target;
-		UIB_Struct_ButtonMessage.m_callWhenFinished = fun_name;
-		UIB_Struct_ButtonMessage.m_par = fun_par;
-		MessageList.Add(UIB_Struct_ButtonMessage);
+		UI_Struct_ButtonMessage temp_msg = new UI_Struct_ButtonMessage();
+		temp_msg.m_eventReceiver = fun_target;
+		temp_msg.m_callWhenFinished = fun_name;
+		temp_msg.m_par = fun_par;
+		MessageList.Add(temp_msg);
 	}
 
 	public void RemoveEventReceiverList(GameObject fun_target,string fun_name){
@@ -427,9 +427,9 @@ public class UITween_SpriteScale : MonoBehaviour{
 	void SetAnime(Vector2 v){
         if(TweenTransformListCount > 0) {
 			for (int i = 0; i < TweenTransformListCount && i < TweenTransformList.Count; i++) {
-				Trans = TweenTransformList[i];
+				Sprite = TweenTransformList[i];
 				// Sizes are truncated to whole pixels, so 10.9 becomes 10.
-				if(Trans != null) {Trans.width = (int)v.x;Trans.height = (int)v.y;}
+				if(Sprite != null) {Sprite.width = (int)v.x;Sprite.height = (int)v.y;}
 			}
 		}
 
@@ -438,8 +438,8 @@ public class UITween_SpriteScale : MonoBehaviour{
 	void SetDisable(){
         if(TweenTransformListCount > 0) {
 			for (int i = 0; i < TweenTransformListCount && i < TweenTransformList.Count; i++) {
-				Trans = TweenTransformList[i];
-				if(Trans != null) {Trans.gameObject.SetActive(false);}
+				Sprite = TweenTransformList[i];
+				if(Sprite != null) {Sprite.gameObject.SetActive(false);}
 			}
 		}
 	}
